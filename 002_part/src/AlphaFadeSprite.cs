@@ -93,9 +93,9 @@ public class AlphaFadeSprite : MonoBehaviour
 				m_CurrAlpha = m_SpriteText.Color.a;
 			}
 
-			// Resumes from the current alpha: with alpha 0.5 and a 1 s fade-in, timing starts at
-			// 0.5 s.
-			m_CurrEffectTime = m_CurrAlpha * m_FadeInTime;
+			// Resumes from the current alpha: with max 1, alpha 0.5 and a 1 s fade-in, timing starts
+			// at 0.5 s.
+			m_CurrEffectTime = m_CurrAlpha / m_MaxAlpha * m_FadeInTime;
 		}
 		else
 		{

@@ -19,8 +19,13 @@ public class CursorManager : MonoBehaviour										// Class CursorManager inher
 
 	void Start()																	// This function is executed when the game starts
 	{
-		// Starts disabled, so LateUpdate runs only after something else enables this component.
-		enabled = false;
+		m_Singleton = this;
+		m_NormalCursorSprite = (Transform)Instantiate(m_NormalCursorSpritePrefab);
+		m_ClickedCursorSprite = (Transform)Instantiate(m_ClickedCursorSpritePrefab);
+		m_SpriteToMove = m_NormalCursorSprite;
+		HUDButtonsManager.SetRendered(m_ClickedCursorSprite, false);
+		// The custom cursor is the pointer of the PC version only; elsewhere LateUpdate never runs.
+		enabled = GameVersionManager.GetPointer().GetGameVersion() == GameVersionManager.EGameVersions.WT_PC;
 	}
 
 	void OnDestroy () {

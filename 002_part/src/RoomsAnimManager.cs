@@ -172,8 +172,8 @@ public class RoomsAnimManager : MonoBehaviour, ASAnimation_listner
 
     void StartNextAnim()
     {
-        // Scanning resumes from the last started index. That entry is skipped because its bit is
-        // already set, unless it is an always-replayed entry.
+        // Scanning resumes after the last started entry, so an always-replayed entry plays once a
+        // visit.
         for(int i = m_LastCheckedAnimIdx; i < m_AnimsToStart.Length; ++i)
         {
             if(WasSequencePlayed(i))
@@ -185,7 +185,7 @@ public class RoomsAnimManager : MonoBehaviour, ASAnimation_listner
                 // The bit is set before the animation starts, so a callback that arrives during it
                 // cannot start it again.
                 MarkSequenceAsPlayed(i);
-                m_LastCheckedAnimIdx = i;
+                m_LastCheckedAnimIdx = i + 1;
 				m_AnimsToStart[i].StartAnim(this);
                 ++m_NumAnimsStartedThisVisit;
 				return;
@@ -201,7 +201,7 @@ public class RoomsAnimManager : MonoBehaviour, ASAnimation_listner
             if (m_AnimsToStartNext32[i].IsTrue())
             {
                 MarkSequenceAsPlayed2(i);
-                m_LastCheckedAnimIdx2 = i;
+                m_LastCheckedAnimIdx2 = i + 1;
                 m_AnimsToStartNext32[i].StartAnim(this);
                 ++m_NumAnimsStartedThisVisit;
                 return;

@@ -1,0 +1,7 @@
+/// <summary>
+/// Told by ShopWindow when it closes.
+/// </summary>
+public interface ShopWindow_listner
+{
+	void OnShopWindowClosed();
+}
