@@ -72,8 +72,8 @@ public static class HubRoom
 			Make<ConfirmationPopUpButton>("HelpButton", hud.transform).m_MessageId = "room_1_name_id";
 
 			CursorManager cursor = Make<CursorManager>("CursorManager", null);
-			cursor.m_NormalCursorSpritePrefab = ((GameObject)Resources.Load("PackedSprite")).transform;
-			cursor.m_ClickedCursorSpritePrefab = ((GameObject)Resources.Load("PackedSprite")).transform;
+			cursor.m_NormalCursorSpritePrefab = CursorSprite("NormalCursor");
+			cursor.m_ClickedCursorSpritePrefab = CursorSprite("ClickedCursor");
 
 			Make<DemoEndScreenLogic>("DemoEndScreen", hud.transform).gameObject.AddComponent<UIPanel>().Dismiss();
 			Make<AlphaFadeSprite>("FadingSprite", hud.transform).gameObject.AddComponent<PackedSprite>();
@@ -150,6 +150,13 @@ public static class HubRoom
 		PackedSprite hut = Make<PackedSprite>("Hut" + level, parent);
 		hut.gameObject.AddComponent<Collider>();
 		hut.gameObject.AddComponent<MomHutBase>().m_LevelId = level;
+	}
+
+	static Transform CursorSprite(string name)
+	{
+		GameObject prefab = (GameObject)Resources.Load("PackedSprite");
+		prefab.name = name;
+		return prefab.transform;
 	}
 
 	static ShopWindowTab Tab(ShopWindow.ETabs type, Transform parent)

@@ -11,10 +11,11 @@ public abstract class SceneTest
 		Host.Reset();
 	}
 
+	// Lays the room out and runs its first frames: the scripts start and the store answers.
 	protected static void Lay(GameVersionManager.EGameVersions version)
 	{
 		HubRoom.Lay(version);
-		Host.Frame(0.05f);
+		Host.Run(0.15f);
 	}
 
 	protected static T Find<T>(string name) where T : Component
