@@ -31,7 +31,7 @@ public class RoomTests : SceneTest, AdsManagerListner
 		Assert.Equal(8.0f, MomCrystalsCounter.m_Singleton.transform.position.x);
 		Assert.Equal(5.0f, MomManaCounter.m_Singleton.transform.position.z);
 		Assert.False(Find<Renderer>("LibraryButton").enabled);
-		Assert.Null(GameObject.Find("AdsManager(Clone)"));
+		Assert.True(AdsManager.GetPointer().HasWaitingAd());
 	}
 
 	[Fact]
