@@ -1,16 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// A product that the WildTangent store sells, as the inspector lists it.
-/// </summary>
-[System.Serializable]
-public class GameStoreManagerWT_product
-{
-	public string m_ProductId;
-	public string m_PriceString;
-}
-
-/// <summary>
 /// The WildTangent store: its products are the inspector's list. It buys through WTPlugin, whose answer
 /// comes to the object named WTManager.
 /// </summary>

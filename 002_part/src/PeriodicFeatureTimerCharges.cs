@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-public enum EPeriodicTimers
-{
-	Ad_timer,
-}
-
 /// <summary>
 /// Charges of a feature that come back with time: a spent charge returns one period after it was spent.
 /// The return times are kept in the save, so they hold across runs.

@@ -1,0 +1,7 @@
+/// <summary>
+/// The features whose use PeriodicFeatureTimerCharges counts.
+/// </summary>
+public enum EPeriodicTimers
+{
+	Ad_timer,
+}
