@@ -35,8 +35,9 @@ public static class HubRoom
 			hud.m_MapExitPanel = Make<UIInteractivePanel>("MapExitPanel", hud.transform);
 			Counter(Make<MomCrystalsCounter>("CrystalsCounter", hud.transform));
 			Counter(Make<MomManaCounter>("ManaCounter", hud.transform));
-			Make<Collider>("ClickBlockPanel", hud.transform).enabled = false;
-			GameObject.Find("ClickBlockPanel").AddComponent<InvisibleClickBlockPanel>();
+			Collider click_block = Make<Collider>("ClickBlockPanel", hud.transform);
+			click_block.enabled = false;
+			click_block.gameObject.AddComponent<InvisibleClickBlockPanel>();
 
 			RoomManager room = Make<RoomManager>("RoomManager", null);
 			room.m_RoomIdx = 0;
