@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using V = GameVersionManager.EGameVersions;
@@ -69,6 +70,15 @@ public class SceneScriptTests : SceneTest, ConfirmationPopUpListner, AlphaFadeSp
 
 		Assert.Equal(1, RoomsAnimManager.m_Singleton.NumAnimsStartedThisVisit);
 		Assert.True(RoomsAnimManager.m_Singleton.AreAnimsFinished());
+
+		// A full first list: its entry 31, played before, does not replay.
+		RoomsAnimManager anims = RoomsAnimManager.m_Singleton;
+		anims.m_AnimsToStart = Enumerable.Repeat(Find<RoomsAnimManagerStartCondition>("HutUnlockAnim"), 32).ToArray();
+		anims.m_AnimsToStartNext32 = new[] { Find<RoomsAnimManagerStartCondition>("RoomWelcomeAnim") };
+		GameSaveManager.GetPointer().SetIntToSave(GameSaveManager.ESavedIntsTypes.RoomAnims1, -1);
+		anims.ReevaluateAnims();
+		Host.Run(5.0f);
+		Assert.Equal(2, anims.NumAnimsStartedThisVisit);
 	}
 
 	[Fact]

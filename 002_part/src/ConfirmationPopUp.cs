@@ -22,14 +22,17 @@ public class ConfirmationPopUp : MonoBehaviour
 
 	void Awake ()
 	{
-		// The last instance to wake becomes the singleton. OnDestroy clears the static whichever
-		// instance it holds.
+		// The last instance to wake becomes the singleton. OnDestroy clears the static only if it
+		// still holds this instance.
 		m_Singleton = this;
 	}
 	
 	void OnDestroy ()
 	{
-		m_Singleton = null;
+		if (m_Singleton == this)
+		{
+			m_Singleton = null;
+		}
 	}
 
     void Start () 

@@ -269,7 +269,7 @@ public class RoomsAnimManager : MonoBehaviour, ASAnimation_listner
 
         // C# masks int shift counts to 5 bits, so index 32 would alias bit 0. Each list holds 32
         // entries at most.
-        return (((1 << i) & m_PlayedSequencesMask) > 0);      
+        return (((1 << i) & m_PlayedSequencesMask) != 0);      
     }
 
     public void MarkSequenceAsPlayed(ASAnimationSequence sequence)
