@@ -175,7 +175,7 @@ public class AnalyticsManager : MonoBehaviour
 			GameSaveManager.GetPointer().SetStringNoProf ("anal_uid", m_UserID);
 		}
 		
-		return m_UserID;;
+		return m_UserID;
 	}
 	
 	void IncrementSessionNumber ()

@@ -300,7 +300,7 @@ public class RoomsAnimManager : MonoBehaviour, ASAnimation_listner
             return;
         }
 
-        m_PlayedSequencesMask = m_PlayedSequencesMask | (1 << (i & 31));        
+        m_PlayedSequencesMask = m_PlayedSequencesMask | (1 << i);        
     }
 
     bool WasSequencePlayed2(int i)
@@ -321,12 +321,12 @@ public class RoomsAnimManager : MonoBehaviour, ASAnimation_listner
             return;
         }
 
-        m_PlayedSequencesMask2 = m_PlayedSequencesMask2 | (1 << (i & 31));
+        m_PlayedSequencesMask2 = m_PlayedSequencesMask2 | (1 << i);
     }
 
     public void MarkSequenceAsUnplayed(int i)
     {
-        m_PlayedSequencesMask = m_PlayedSequencesMask & (~(1 << (i & 31)));
+        m_PlayedSequencesMask = m_PlayedSequencesMask & (~(1 << i));
         // Unlike the other mark methods, this writes the save immediately instead of waiting for
         // the chain to end.
         GameSaveManager.GetPointer().SetIntToSave(m_SaveInt, m_PlayedSequencesMask); // this one should be synchronized

@@ -282,14 +282,14 @@ public class ShopWindow : MonoBehaviour , GameStoreListner
     }
 
     /// <summary>
-    /// product_id is a position in the store's product list, not a store SKU.
+    /// product_idx is a position in the store's product list, not a store SKU.
     /// </summary>
-    public void PurcheaseProduct(int product_id)
+    public void PurcheaseProduct(int product_idx)
     {
         Debug.Log("Purchease product");
         HideErrorMessage();
         // The waiting window stays up until a success or failure callback hides it.
         m_MessageWindow.Show();
-        GameStoreManager.GetPointer().PurchaseProduct(product_id, 1);
+        GameStoreManager.GetPointer().PurchaseProduct(product_idx, 1);
     }
 }
